@@ -706,10 +706,10 @@ namespace PCTimerMonitorControll
         {
             if (!m.HasBright) return;
             int v = m.Bright;
-            // Cycles 0 → half → full → 0. Below 10 goes to 0, below 40 to half, below 80 to full,
+            // Cycles 0 → half → full → 0. Below 40 (0 included) goes to half, below 80 to full,
             // otherwise back to 0. Half and full scale with BrightMax; for example BrightMax = 100
             // gives 50 then 100.
-            int next = v < 10 ? 0 : (v < 40 ? 50 : (v < 80 ? 100 : 0));
+            int next = v < 40 ? 50 : (v < 80 ? 100 : 0);
             if (next == 50) next = m.BrightMax / 2;
             if (next == 100) next = m.BrightMax;
             MiniSlider sl; Button pct;

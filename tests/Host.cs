@@ -89,7 +89,7 @@ namespace PCTimerMonitorControll.Tests
         public static void Close(MainForm f)
         {
             SetField(f, "_allowClose", true);
-            using (Answer(2)) f.Close();
+            using (Answer(0)) f.Close();
             f.Dispose();
         }
 

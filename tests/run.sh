@@ -16,7 +16,7 @@ LD_PRELOAD=$PCT_PRELOAD xvfb-run -a -s "-screen 0 1920x1080x24" \
 python3 - "$WORK/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().find("assembly")
-print("%s passed, %s failed" % (a.get("passed"), int(a.get("failed")) + int(a.get("errors", 0))))
+print("%s passed, %d failed" % (a.get("passed", 0), int(a.get("failed", 0)) + int(a.get("errors", 0))))
 PY
 rm -rf "$WORK"
 exit $rc
