@@ -315,10 +315,9 @@ namespace PCTimerMonitorControll
                 Font = new Font("Segoe UI", 9.5f, FontStyle.Bold), ForeColor = Color.FromArgb(205, 212, 225) };
             Controls.Add(lblTitle);
 
-            // The message keeps its own line breaks; "\n" and "\r\n" both start a new line.
-            string text = (message ?? "").Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
-            Size sz = TextRenderer.MeasureText(text, Font, new Size(W - 2 * P, int.MaxValue), TextFormatFlags.WordBreak);
-            var lblMsg = new Label { Text = text, UseMnemonic = false, Bounds = new Rectangle(P, 42, W - 2 * P, sz.Height + 8), ForeColor = Color.White };
+            // The message keeps its own line breaks, "\n" (the licence) as well as "\r\n".
+            Size sz = TextRenderer.MeasureText(message, Font, new Size(W - 2 * P, int.MaxValue), TextFormatFlags.WordBreak);
+            var lblMsg = new Label { Text = message, UseMnemonic = false, Bounds = new Rectangle(P, 42, W - 2 * P, sz.Height + 8), ForeColor = Color.White };
             Controls.Add(lblMsg);
 
             int y = lblMsg.Bottom + 14, n = options.Length, gap = 8;

@@ -905,8 +905,9 @@ namespace PCTimerMonitorControll
             {
                 _cbLid.Visible = false; _lblNoLid.Visible = true;
             }
-            if (SystemInformation.PowerStatus.BatteryChargeStatus == BatteryChargeStatus.NoSystemBattery)
-                _tt.SetToolTip(_cbDc, Loc.NoBatteryTooltip);
+            // Mono's X11 WinForms has no PowerStatus; there the tooltip stays as it is.
+            try { if (SystemInformation.PowerStatus.BatteryChargeStatus == BatteryChargeStatus.NoSystemBattery)
+                _tt.SetToolTip(_cbDc, Loc.NoBatteryTooltip); } catch (NotImplementedException) { }
         }
 
         void ApplyPowerSettings()

@@ -132,7 +132,7 @@ namespace PCTimerMonitorControll.Tests
             {
                 if (f is ChoiceDialog)
                 {
-                    if (asked != null) asked.Add(string.Join("\n", f.Controls.OfType<Label>().Select(l => l.Text)));
+                    if (asked != null) asked.Add(f.Controls.OfType<Label>().Last().Text);
                     Button[] b = f.Controls.OfType<Button>().ToArray();
                     if (choice >= 0 && choice < b.Length) b[choice].PerformClick(); else f.Close();
                 }
