@@ -83,6 +83,9 @@ namespace PCTimerMonitorControll.Tests
             f.Show();
             Label pwr = Get<Label>(f, "_lblPwr");
             Until(() => pwr.Text != Loc.Loading && Get<Label>(f, "_lblS0").Text != "…");
+            // The sliders take the brightness read and write it back once, after the pause.
+            Pump(300);
+            ClearLog();
             return f;
         }
 
