@@ -4,7 +4,7 @@
 # stand-ins' log (host/host.log). The program's own arguments (--tray, --sleep) pass on.
 set -e
 . "$(dirname "$0")/stubs/env.sh"
-dotnet build "$ROOT/src" -c Release -o "$ROOT/build/app" -nologo -v q >/dev/null
+dotnet build "$ROOT/src" -c Release -o "$ROOT/build/app" -nologo -v q -clp:ErrorsOnly
 SANDBOX=${PCT_SANDBOX:-$ROOT/.sandbox}
 mkdir -p "$SANDBOX/home" "$SANDBOX/hklm" "$SANDBOX/host"
 export HOME=$SANDBOX/home MONO_REGISTRY_PATH=$SANDBOX/hklm PCT_HOST=${PCT_HOST:-$SANDBOX/host}

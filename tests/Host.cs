@@ -93,6 +93,8 @@ namespace PCTimerMonitorControll.Tests
         {
             SetField(f, "_allowClose", true);
             using (Answer(0)) f.Close();
+            // The program's process ends with its window; here its clock is stopped instead.
+            Get<System.Windows.Forms.Timer>(f, "_tick").Stop();
             f.Dispose();
         }
 

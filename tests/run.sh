@@ -4,7 +4,7 @@
 # scheduler, power schemes, the stand-ins' log). Ends with a line "N passed, N failed".
 set -e
 . "$(dirname "$0")/../stubs/env.sh"
-dotnet build "$ROOT/tests" -c Release -o "$ROOT/build/tests" -nologo -v q >/dev/null
+dotnet build "$ROOT/tests" -c Release -o "$ROOT/build/tests" -nologo -v q -clp:ErrorsOnly
 PACKAGES=$(dotnet msbuild "$ROOT/tests" -getProperty:NuGetPackageRoot)
 RUNNER=${PACKAGES%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 WORK=$(mktemp -d)
