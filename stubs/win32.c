@@ -6,6 +6,7 @@
  * DDC monitors side by side) and keep their brightness and power in this process. Every action
  * that Windows would take is written as one line to $PCT_HOST/host.log.
  */
+#include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -28,8 +29,6 @@ static struct { RECT r; char mode[16]; uint32_t bright, max, power; } mons[MAXMO
 static int nmons = -1;
 static char loaded[512];
 
-static void host_log(const char *fmt, ...) __attribute__((format(printf, 1, 2)));
-#include <stdarg.h>
 static void host_log(const char *fmt, ...)
 {
     const char *dir = getenv("PCT_HOST");
@@ -121,8 +120,6 @@ void *SendMessageTimeout(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lpa
         load_monitors();
         for (int i = 0; i < nmons; i++) mons[i].power = 5;
         host_log("monitors all off");
-    } else {
-        host_log("broadcast message 0x%x 0x%lx %ld", msg, (long)wparam, (long)lparam);
     }
     return (void *)1;
 }

@@ -62,12 +62,12 @@ namespace PCTimerMonitorControll.Tests
             Assert.True(f.Visible);
             Assert.False(Tray(f).Visible);
 
-            ((Button)Host.Find(f, "–")).PerformClick();
+            Host.Click(f, "–");
             Assert.False(f.Visible);
-            Tray(f).ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == Loc.Tray_Open).PerformClick();
+            Host.TrayItem(f, Loc.Tray_Open).PerformClick();
             Assert.True(f.Visible);
 
-            ((Button)Host.Find(f, "✕")).PerformClick();
+            Host.Click(f, "✕");
             Assert.False(f.Visible);
             Assert.False(f.IsDisposed);
             Host.Close(f);
@@ -78,10 +78,10 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            ((Button)Host.Find(f, Loc.Action_Sleep)).PerformClick();
+            Host.Click(f, Loc.Action_Sleep);
             MiniClock mini = Host.Get<MiniClock>(f, "_mini");
             Assert.False(mini.Visible);
-            ((Button)Host.Find(f, "–")).PerformClick();
+            Host.Click(f, "–");
             Assert.True(mini.Visible);
             Label text = mini.Controls.OfType<Label>().Single();
             Assert.Matches(@"^00:5\d:\d\d$", text.Text);
@@ -93,7 +93,7 @@ namespace PCTimerMonitorControll.Tests
             Assert.False(mini.Visible);
 
             Host.Get<CheckBox>(f, "_chkMini").Checked = false;
-            ((Button)Host.Find(f, "–")).PerformClick();
+            Host.Click(f, "–");
             Assert.False(mini.Visible);
             Host.Close(f);
 

@@ -112,6 +112,13 @@ namespace PCTimerMonitorControll.Tests
             return All<Control>(root).First(c => c.Text == text);
         }
 
+        public static void Click(Control root, string text) { ((Button)Find(root, text)).PerformClick(); }
+
+        public static ToolStripItem TrayItem(MainForm f, string text)
+        {
+            return Get<NotifyIcon>(f, "_tray").ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
+        }
+
         /// <summary>
         /// Runs handler once for every form that opens while the watcher lives, from a timer on
         /// this thread, so it also reaches modal dialogs.

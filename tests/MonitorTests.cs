@@ -20,8 +20,8 @@ namespace PCTimerMonitorControll.Tests
             Button all = Host.Get<Button>(f, "_btnMon");
             var starts = new List<Action> {
                 () => all.PerformClick(),
-                () => Host.Get<NotifyIcon>(f, "_tray").ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == Loc.Tray_MonOff).PerformClick(),
-                () => { Host.Call(f, "ToggleFlyout"); ((Button)Host.Find(Flyout(f), "◐  " + Loc.Flyout_AllOff)).PerformClick(); } };
+                () => Host.TrayItem(f, Loc.Tray_MonOff).PerformClick(),
+                () => { Host.Call(f, "ToggleFlyout"); Host.Click(Flyout(f), "◐  " + Loc.Flyout_AllOff); } };
             foreach (Action start in starts)
             {
                 Host.ClearLog();
@@ -124,7 +124,7 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            ((Button)Host.Find(f, Loc.Action_Sleep)).PerformClick();
+            Host.Click(f, Loc.Action_Sleep);
             f.Hide();
             Host.Call(f, "ToggleFlyout");
             BrightFlyout fly = Flyout(f);
@@ -134,11 +134,11 @@ namespace PCTimerMonitorControll.Tests
             Assert.True(Host.All<MiniSlider>(fly).All(s => s.Vertical));
             Assert.Equal(2, Host.All<Button>(fly).Count(b => b.Text == Loc.Btn_TurnOff));
             Assert.Matches(@"^00:5\d:\d\d$", Host.All<Label>(fly).ElementAt(1).Text);
-            ((Button)Host.Find(fly, "▶  " + Loc.Flyout_Open)).PerformClick();
+            Host.Click(fly, "▶  " + Loc.Flyout_Open);
             Assert.False(fly.Visible);
             Assert.True(f.Visible);
             Host.Call(f, "ToggleFlyout");
-            using (Host.Answer(0)) ((Button)Host.Find(fly, "✕  " + Loc.Flyout_Exit)).PerformClick();
+            using (Host.Answer(0)) Host.Click(fly, "✕  " + Loc.Flyout_Exit);
             Assert.True(f.IsDisposed);
 
             Host.Reset("0,0,1920,1080,ddc;0,1080,1920,1080,ddc");

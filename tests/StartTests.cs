@@ -43,7 +43,7 @@ namespace PCTimerMonitorControll.Tests
             var texts = new List<string>();
             var opened = RunMain(new string[0], f =>
             {
-                if (f is LanguageChooser) ((Button)Host.Find(f, "English")).PerformClick();
+                if (f is LanguageChooser) Host.Click(f, "English");
                 if (f is MainForm) texts.AddRange(Host.All<Label>(f).Select(l => l.Text));
             });
             Assert.Equal(new[] { "LanguageChooser", "MainForm" }, opened);

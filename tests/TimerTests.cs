@@ -15,19 +15,12 @@ namespace PCTimerMonitorControll.Tests
             return Host.Run("schtasks.exe", "/Query /FO CSV /NH").Split('\n').Where(l => l.Contains(@"\PCTimerMonitorControll\")).ToList();
         }
 
-        static ToolStripItem TrayItem(MainForm f, string text)
-        {
-            return Host.Get<NotifyIcon>(f, "_tray").ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
-        }
-
-        static void Click(MainForm f, string text) { ((Button)Host.Find(f, text)).PerformClick(); }
-
         [Fact]
         public void QuickButtonsAndBoxesSetTheCountdownAndTarget()
         {
             Host.Reset();
             MainForm f = Host.Open();
-            Click(f, "2 h");
+            Host.Click(f, "2 h");
             Assert.Equal(120, Host.Get<int>(f, "_minutes"));
             Assert.Equal(2, Host.Get<NumericUpDown>(f, "_numH").Value);
             Assert.Equal(0, Host.Get<NumericUpDown>(f, "_numM").Value);
@@ -44,7 +37,7 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            Click(f, "15 m");
+            Host.Click(f, "15 m");
             string exe = Application.ExecutablePath;
             var expected = new[] {
                 Tuple.Create(Loc.Action_Sleep, false, "Sleep", exe + " --sleep"),
@@ -55,7 +48,7 @@ namespace PCTimerMonitorControll.Tests
                 Host.ClearLog();
                 Host.Get<CheckBox>(f, "_chkForce").Checked = x.Item2;
                 DateTime before = DateTime.Now.AddMinutes(15).AddSeconds(-1);
-                using (Host.Answer(0)) Click(f, x.Item1);
+                using (Host.Answer(0)) Host.Click(f, x.Item1);
                 string reg = Host.Log().Last();
                 Match m = Regex.Match(reg, @"^task registered \\PCTimerMonitorControll\\PCTimerMonitorControll_(\w+)_(\d{8}_\d{6}) at ([\d\- :]+): (.*)$");
                 Assert.True(m.Success, reg);
@@ -74,8 +67,8 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            Click(f, "30 m");
-            Click(f, Loc.Action_Shutdown);
+            Host.Click(f, "30 m");
+            Host.Click(f, Loc.Action_Shutdown);
             string first = Tasks().Single();
             DateTime when = DateTime.Now.AddMinutes(30);
             Assert.Equal(Loc.Action_Shutdown.ToUpper() + Loc.AtSep + when.ToString("HH:mm"), Host.Get<Label>(f, "_lblStAct").Text);
@@ -86,12 +79,12 @@ namespace PCTimerMonitorControll.Tests
             Assert.True(Host.Until(() => clock.Value != shown, 3000));
 
             var asked = new List<string>();
-            Click(f, "1 h");
-            using (Host.Answer(1, asked)) Click(f, Loc.Action_Sleep);
+            Host.Click(f, "1 h");
+            using (Host.Answer(1, asked)) Host.Click(f, Loc.Action_Sleep);
             Assert.Single(asked);
             Assert.Equal(new[] { first }, Tasks());
 
-            using (Host.Answer(0)) Click(f, Loc.Action_Sleep);
+            using (Host.Answer(0)) Host.Click(f, Loc.Action_Sleep);
             Assert.Contains("_Sleep_", Tasks().Single());
             Assert.Contains(Loc.Action_Sleep.ToUpper(), Host.Get<Label>(f, "_lblStAct").Text);
             Host.Close(f);
@@ -102,20 +95,20 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            Click(f, Loc.Action_Restart);
+            Host.Click(f, Loc.Action_Restart);
             Host.Run("shutdown.exe", "/s /t 60");
             Host.Get<Button>(f, "_btnCancel").PerformClick();
             Assert.Empty(Tasks());
             Assert.Contains("shutdown aborted", Host.Log());
             Assert.Equal(Loc.State_Nothing, Host.Get<Label>(f, "_lblStAct").Text);
 
-            Click(f, Loc.Action_Sleep);
-            TrayItem(f, Loc.Tray_Cancel).PerformClick();
+            Host.Click(f, Loc.Action_Sleep);
+            Host.TrayItem(f, Loc.Tray_Cancel).PerformClick();
             Assert.Empty(Tasks());
             Assert.Null(Host.Get<PlannedItem>(f, "_current"));
 
             // A task whose time has passed is run by the Task Scheduler and gone at the next refresh.
-            Click(f, Loc.Action_Sleep);
+            Host.Click(f, Loc.Action_Sleep);
             string json = Path.Combine(Host.Dir, "tasks.json");
             File.WriteAllText(json, Regex.Replace(File.ReadAllText(json), @"""time"": ""[^""]+""", @"""time"": ""2000-01-01 00:00:00"""));
             Host.SetField(f, "_sec", 29);
@@ -132,7 +125,7 @@ namespace PCTimerMonitorControll.Tests
             Host.Set("PCT_TASKS_REFUSE", "1");
             MainForm f = Host.Open();
             var said = new List<string>();
-            using (Host.Answer(0, said)) Click(f, Loc.Action_Sleep);
+            using (Host.Answer(0, said)) Host.Click(f, Loc.Action_Sleep);
             Assert.Equal(Loc.ScheduleError + "\r\n\r\nERR: Access is denied.\n", said.Single());
             Assert.Empty(Tasks());
             Assert.Null(Host.Get<PlannedItem>(f, "_current"));
@@ -145,7 +138,7 @@ namespace PCTimerMonitorControll.Tests
             Host.Reset();
             MainForm f = Host.Open();
             Button guard = Host.Get<Button>(f, "_btnGuard");
-            Click(f, Loc.Action_Shutdown);
+            Host.Click(f, Loc.Action_Shutdown);
             Host.ClearLog();
             using (Host.Answer(1)) guard.PerformClick();
             Assert.Equal(Loc.Guard_Off, guard.Text);
@@ -175,16 +168,16 @@ namespace PCTimerMonitorControll.Tests
         {
             Host.Reset();
             MainForm f = Host.Open();
-            Click(f, Loc.Action_Sleep);
-            using (Host.Answer(2)) TrayItem(f, Loc.Tray_Exit).PerformClick();
+            Host.Click(f, Loc.Action_Sleep);
+            using (Host.Answer(2)) Host.TrayItem(f, Loc.Tray_Exit).PerformClick();
             Assert.False(f.IsDisposed);
             Assert.Single(Tasks());
-            using (Host.Answer(0)) TrayItem(f, Loc.Tray_Exit).PerformClick();
+            using (Host.Answer(0)) Host.TrayItem(f, Loc.Tray_Exit).PerformClick();
             Assert.True(f.IsDisposed);
             Assert.Single(Tasks());
 
             f = Host.Open();
-            using (Host.Answer(1)) TrayItem(f, Loc.Tray_Exit).PerformClick();
+            using (Host.Answer(1)) Host.TrayItem(f, Loc.Tray_Exit).PerformClick();
             Assert.True(f.IsDisposed);
             Assert.Empty(Tasks());
         }
