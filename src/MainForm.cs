@@ -437,6 +437,7 @@ namespace PCTimerMonitorControll
             ApplyBrightnessCached();  // nové ovladače hned ukážou uložený jas, bez čekání na čtení DDC
             if (_tray != null) _tray.ContextMenuStrip = BuildTrayMenu();
             RebuildFlyout();
+            RefreshMonitorButtons();
             UpdateMini();
             LoadDeferred();
         }

@@ -109,6 +109,7 @@ namespace PCTimerMonitorControll.Tests
             Host.Reset();
             MainForm f = Host.Open();
             Host.Get<CheckBox>(f, "_chkForce").Checked = true;
+            Host.Click(f, "◐  Monitor 2");
             Button drop = (Button)Host.Find(f, "▼");
             var events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(drop);
             Delegate show = events[typeof(Control).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)];
@@ -124,6 +125,7 @@ namespace PCTimerMonitorControll.Tests
             Assert.Equal("Öffnen", Tray(f).ContextMenuStrip.Items[0].Text);
             Assert.Contains("▶  PCTimer & Monitor Controll öffnen", Host.All<Button>(Host.Get<BrightFlyout>(f, "_flyout")).Select(b => b.Text));
             Assert.True(Host.Get<CheckBox>(f, "_chkForce").Checked);
+            Assert.Contains("Monitor 2 - aus", texts);
             using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\PCTimerMonitorControll")) Assert.Equal("de", k.GetValue("Language"));
             Host.Close(f);
         }
