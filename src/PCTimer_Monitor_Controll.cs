@@ -356,7 +356,7 @@ namespace PCTimerMonitorControll
             var sl = NewSlider(m);
             // The slider fills the space between the power button, ending at 126, and the 40 px
             // percent label.
-            sl.Bounds = new Rectangle(p + 132, y, w - p - 132 - 44, 24);
+            sl.Bounds = new Rectangle(p + 132, y, w - 2 * p - 132 - 44, 24);
             Controls.Add(sl);
             var lpc = NewPct(m);
             lpc.Bounds = new Rectangle(w - p - 40, y + 3, 40, 18);
