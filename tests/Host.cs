@@ -80,6 +80,7 @@ namespace PCTimerMonitorControll.Tests
         public static MainForm Open(bool inTray = false)
         {
             var f = new MainForm(inTray);
+            StopClockOnClose(f);
             f.Show();
             Label pwr = Get<Label>(f, "_lblPwr");
             Until(() => pwr.Text != Loc.Loading && Get<Label>(f, "_lblS0").Text != "…");
@@ -93,9 +94,14 @@ namespace PCTimerMonitorControll.Tests
         {
             SetField(f, "_allowClose", true);
             using (Answer(0)) f.Close();
-            // The program's process ends with its window; here its clock is stopped instead.
-            Get<System.Windows.Forms.Timer>(f, "_tick").Stop();
             f.Dispose();
+        }
+
+        /// <summary>The program's process ends with its window; here the closed window's clock is
+        /// stopped instead, so that it can't reach later tests.</summary>
+        public static void StopClockOnClose(MainForm f)
+        {
+            f.FormClosed += (s, e) => Get<System.Windows.Forms.Timer>(f, "_tick").Stop();
         }
 
         public static IEnumerable<T> All<T>(Control root) where T : Control

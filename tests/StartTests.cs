@@ -30,7 +30,7 @@ namespace PCTimerMonitorControll.Tests
             {
                 opened.Add(f.GetType().Name);
                 onForm(f);
-                if (f is MainForm) { Host.SetField(f, "_allowClose", true); f.Close(); }
+                if (f is MainForm) { Host.StopClockOnClose((MainForm)f); Host.SetField(f, "_allowClose", true); f.Close(); }
             }))
                 Main(args);
             return opened;
