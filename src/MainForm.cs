@@ -182,21 +182,17 @@ namespace PCTimerMonitorControll
                     pct.FlatStyle = FlatStyle.Flat; pct.FlatAppearance.BorderSize = 0;
                     pct.BackColor = Color.FromArgb(42, 44, 52); pct.ForeColor = Color.FromArgb(200, 205, 215);
                     pct.Text = "…";
-                    pct.Tag = m; pct.Click += (ss, ee) => CycleBrightness((MonInfo)((Button)ss).Tag);
+                    pct.Tag = m; pct.Click += (s, e) => CycleBrightness((MonInfo)((Button)s).Tag);
                     _tt.SetToolTip(pct, Loc.BrightTooltip);
                     pnl.Controls.Add(pct);
-                    // Copies for the closures, so each handler refers to its own slider,
-                    // percentage button and monitor rather than to loop variables.
-                    MiniSlider slRef = sl; Button pctRef = pct; MonInfo mRef = m;
                     sl.ValueChanged += (s, e) => {
-                        pctRef.Text = slRef.Value + "%";
+                        pct.Text = sl.Value + "%";
                         // _syncBright is set while code moves the slider itself, so those
                         // programmatic changes do not queue another write.
-                        if (!_syncBright) SetBrightFrom(mRef, slRef.Value, false);
+                        if (!_syncBright) SetBrightFrom(m, sl.Value, false);
                     };
-                    sl.ValueCommitted += (s, e) => { if (!_syncBright) SetBrightFrom(mRef, slRef.Value, false); };
+                    sl.ValueCommitted += (s, e) => { if (!_syncBright) SetBrightFrom(m, sl.Value, false); };
                     _mainSliders[m] = sl; _mainPct[m] = pct;
-                    pct.Text = "…";
                     _tt.SetToolTip(sl, Loc.BrightLoading);
                     pnl.Controls.Add(sl);
                 }
@@ -388,10 +384,9 @@ namespace PCTimerMonitorControll
                 langMenu.ShowImageMargin = true; langMenu.Renderer = new DarkMenu();
                 foreach (Loc.Lang lg in Loc.AllLangs)
                 {
-                    Loc.Lang lgg = lg;
-                    var mi = new ToolStripMenuItem(Loc.CodeFromLang(lgg).ToUpper());
-                    mi.Image = FlagControl.FlagImage(lgg, FL_W, FL_H); mi.ImageScaling = ToolStripItemImageScaling.None;
-                    mi.Click += (s, e) => SetLanguage(lgg);
+                    var mi = new ToolStripMenuItem(Loc.CodeFromLang(lg).ToUpper());
+                    mi.Image = FlagControl.FlagImage(lg, FL_W, FL_H); mi.ImageScaling = ToolStripItemImageScaling.None;
+                    mi.Click += (s, e) => SetLanguage(lg);
                     langMenu.Items.Add(mi);
                 }
                 EventHandler showLangMenu = (s, e) => langMenu.Show(btnDrop, new Point(0, btnDrop.Height));

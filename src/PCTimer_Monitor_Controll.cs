@@ -105,9 +105,8 @@ namespace PCTimerMonitorControll
                     foreach (ManagementObject o in s.Get())
                     {
                         byte cur2 = (byte)o["CurrentBrightness"];
-                        object lvlObj = o["Levels"];
                         int maxv = 100;
-                        byte[] arr = lvlObj as byte[];
+                        byte[] arr = o["Levels"] as byte[];
                         // The last entry of Levels is taken as the maximum. A missing or empty
                         // array leaves 100.
                         if (arr != null && arr.Length > 0) maxv = arr[arr.Length - 1];
@@ -389,8 +388,7 @@ namespace PCTimerMonitorControll
         {
             var b = new Button { FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 8F, FontStyle.Bold), Enabled = m.HasDdc, ForeColor = m.HasDdc ? Color.White : Color.FromArgb(96, 100, 108) };
             b.FlatAppearance.BorderSize = 0;
-            MonInfo mm = m;
-            b.Click += delegate { if (OnPower != null) OnPower(mm); };
+            b.Click += delegate { if (OnPower != null) OnPower(m); };
             StylePower(b, m);
             return b;
         }
@@ -411,13 +409,10 @@ namespace PCTimerMonitorControll
         }
         void Wire(MonInfo m, MiniSlider s, Label pct, Button power)
         {
-            MonInfo mm = m;
-            MiniSlider ss = s;
-            Label pp = pct;
             s.ValueChanged += delegate
             {
-                pp.Text = ss.Value + "%";
-                if (!_sync && OnBright != null) OnBright(mm, ss.Value);
+                pct.Text = s.Value + "%";
+                if (!_sync && OnBright != null) OnBright(m, s.Value);
             };
             // MonInfo does not override Equals, so these maps match by reference. Sync with a
             // different MonInfo for the same display finds nothing and returns.
