@@ -84,7 +84,7 @@ namespace PCTimerMonitorControll
             ClientSize = new Size(W, 328);
 
             _titleBar = new Panel();
-            _titleBar.BackColor = Color.FromArgb(M, M, 14);
+            _titleBar.BackColor = Color.FromArgb(12, 12, 14);
             _titleBar.Bounds = new Rectangle(0, 0, W, 32);
             // 0xA1 with 2 sends a caption hit-test to the window, which lets the borderless form
             // be dragged by its custom title bar.
@@ -252,55 +252,55 @@ namespace PCTimerMonitorControll
             _pnlState.Controls.Add(_btnCancel);
 
             // ---------------- zdroje ----------------
-            Panel pnl3 = Section(Loc.Sec_PowerSettings, ref y, 211, CGrpPower); // header + 5 řádků + průhledné mezery
+            Panel pnlPower = Section(Loc.Sec_PowerSettings, ref y, 211, CGrpPower); // header + 5 řádků + průhledné mezery
             {
-                int lx = 8, pcol = 126, acol = 140, col = 248, cw = 92, bw = 340, by = 88;
+                int lx = 8, lw = 126, acol = 140, dcol = 248, cw = 92, bx = 340, bw = 88;
                 int y4 = 8;
-                AddLabel(pnl3, Loc.Lbl_Outlet, acol, y4, cw, Color.FromArgb(150, 142, 172)).TextAlign = ContentAlignment.MiddleCenter;
-                AddLabel(pnl3, Loc.Lbl_Battery, col, y4, cw, Color.FromArgb(150, 142, 172)).TextAlign = ContentAlignment.MiddleCenter;
-                _lblPwr = new Label { Bounds = new Rectangle(bw, y4, by, 16), Font = new Font("Segoe UI", 9f), ForeColor = Color.FromArgb(140, 132, 160),
-                    BackColor = Color.Transparent, TextAlign = ContentAlignment.MiddleRight }; pnl3.Controls.Add(_lblPwr);
+                AddLabel(pnlPower, Loc.Lbl_Outlet, acol, y4, cw, Color.FromArgb(150, 142, 172)).TextAlign = ContentAlignment.MiddleCenter;
+                AddLabel(pnlPower, Loc.Lbl_Battery, dcol, y4, cw, Color.FromArgb(150, 142, 172)).TextAlign = ContentAlignment.MiddleCenter;
+                _lblPwr = new Label { Bounds = new Rectangle(bx, y4, bw, 16), Font = new Font("Segoe UI", 9f), ForeColor = Color.FromArgb(140, 132, 160),
+                    BackColor = Color.Transparent, TextAlign = ContentAlignment.MiddleRight }; pnlPower.Controls.Add(_lblPwr);
                 y4 += 18;
-                AddLabel(pnl3, Loc.Lbl_TurnOffMonitor, lx, y4 + 5, pcol, CDim);
-                _cbMonAc = MakeCombo(pnl3, acol, y4, cw); _cbMonDc = MakeCombo(pnl3, col, y4, cw);
+                AddLabel(pnlPower, Loc.Lbl_TurnOffMonitor, lx, y4 + 5, lw, CDim);
+                _cbMonAc = MakeCombo(pnlPower, acol, y4, cw); _cbMonDc = MakeCombo(pnlPower, dcol, y4, cw);
                 FillTimeouts(_cbMonAc); FillTimeouts(_cbMonDc);
                 _tt.SetToolTip(_cbMonAc, Loc.MonAcTooltip); _tt.SetToolTip(_cbMonDc, Loc.MonDcTooltip);
                 y4 += 30;
-                AddLabel(pnl3, Loc.Lbl_SleepPC, lx, y4 + 5, pcol, CDim);
-                _cbAc = MakeCombo(pnl3, acol, y4, cw); _cbDc = MakeCombo(pnl3, col, y4, cw);
+                AddLabel(pnlPower, Loc.Lbl_SleepPC, lx, y4 + 5, lw, CDim);
+                _cbAc = MakeCombo(pnlPower, acol, y4, cw); _cbDc = MakeCombo(pnlPower, dcol, y4, cw);
                 FillTimeouts(_cbAc); FillTimeouts(_cbDc);
                 _tt.SetToolTip(_cbAc, Loc.SleepAcTooltip); _tt.SetToolTip(_cbDc, Loc.SleepDcTooltip);
                 y4 += 30;
-                AddLabel(pnl3, Loc.Lbl_Lid, lx, y4 + 5, pcol, CDim);
-                _cbLid = MakeCombo(pnl3, acol, y4, col + cw - acol);
+                AddLabel(pnlPower, Loc.Lbl_Lid, lx, y4 + 5, lw, CDim);
+                _cbLid = MakeCombo(pnlPower, acol, y4, dcol + cw - acol);
                 _cbLid.Items.AddRange(new object[] { Loc.Lid_DoNothing, Loc.Lid_Sleep, Loc.Lid_Hibernate, Loc.Lid_Shutdown });
                 _tt.SetToolTip(_cbLid, Loc.LidTooltip);
                 _lblNoLid = new Label { Text = Loc.Lid_NoLid, Bounds = new Rectangle(acol + 2, y4 + 5, 190, 18),
                     Font = new Font("Segoe UI", 8.5f, FontStyle.Italic), ForeColor = Color.FromArgb(130, 122, 150), BackColor = Color.Transparent, Visible = false };
-                pnl3.Controls.Add(_lblNoLid);
-                _btnApply = new Button(); _btnApply.Text = Loc.Btn_Apply; _btnApply.Bounds = new Rectangle(bw, y4, by, 28);
+                pnlPower.Controls.Add(_lblNoLid);
+                _btnApply = new Button(); _btnApply.Text = Loc.Btn_Apply; _btnApply.Bounds = new Rectangle(bx, y4, bw, 28);
                 _btnApply.FlatStyle = FlatStyle.Flat; _btnApply.FlatAppearance.BorderSize = 0;
                 _btnApply.BackColor = Color.FromArgb(96, 72, 140); _btnApply.ForeColor = Color.White; _btnApply.Font = new Font("Segoe UI", 9f, FontStyle.Bold);
                 _btnApply.Click += (s, e) => ApplyPowerSettings();
                 _tt.SetToolTip(_btnApply, Loc.ApplyTooltip);
-                pnl3.Controls.Add(_btnApply);
+                pnlPower.Controls.Add(_btnApply);
                 y4 += 36;
 
                 Panel hr = new Panel { Bounds = new Rectangle(8, y4, b, 1), BackColor = Color.FromArgb(58, 48, 76) };
-                pnl3.Controls.Add(hr); y4 += 9;
-                AddLabel(pnl3, Loc.Lbl_ModernStandby, lx, y4 + 5, pcol, CDim);
+                pnlPower.Controls.Add(hr); y4 += 9;
+                AddLabel(pnlPower, Loc.Lbl_ModernStandby, lx, y4 + 5, lw, CDim);
                 _lblS0 = new Label { Bounds = new Rectangle(acol, y4 + 5, 104, 18), Font = new Font("Segoe UI", 8.5f, FontStyle.Bold), BackColor = Color.Transparent };
-                pnl3.Controls.Add(_lblS0);
+                pnlPower.Controls.Add(_lblS0);
                 _btnS0 = new Button { Bounds = new Rectangle(8 + b - 186, y4, 186, 28), FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 8.5f, FontStyle.Bold) };
                 _btnS0.FlatAppearance.BorderSize = 0;
                 _btnS0.Click += (s, e) => ToggleModernStandby();
-                pnl3.Controls.Add(_btnS0);
+                pnlPower.Controls.Add(_btnS0);
                 y4 += 38;
 
                 _btnGuard = new Button(); _btnGuard.Bounds = new Rectangle(8, y4, b, 34); _btnGuard.FlatStyle = FlatStyle.Flat;
                 _btnGuard.FlatAppearance.BorderSize = 0; _btnGuard.ForeColor = Color.White; _btnGuard.Font = new Font("Segoe UI", 9.5f, FontStyle.Bold);
                 _btnGuard.Click += (s, e) => ToggleGuard();
-                pnl3.Controls.Add(_btnGuard);
+                pnlPower.Controls.Add(_btnGuard);
                 UpdateGuardUi();
 
                 _lblPwr.Text = Loc.Loading;
@@ -308,19 +308,19 @@ namespace PCTimerMonitorControll
             }
 
             // -------- aplikace --------
-            Panel pnl5 = Section(Loc.Sec_App, ref y, 38, CGrpApp);
+            Panel pnlApp = Section(Loc.Sec_App, ref y, 38, CGrpApp);
             _chkAutostart = new CheckBox(); _chkAutostart.Text = Loc.Chk_Autostart; _chkAutostart.Bounds = new Rectangle(8, 8, 216, 20);
             _chkAutostart.ForeColor = CDim; _chkAutostart.BackColor = Color.Transparent; _chkAutostart.Checked = Settings.Autostart;
             _chkAutostart.CheckedChanged += (s, e) => ToggleAutostart();
             _tt.SetToolTip(_chkAutostart, Loc.AutostartTooltip);
-            pnl5.Controls.Add(_chkAutostart);
+            pnlApp.Controls.Add(_chkAutostart);
 
             _chkMini = new CheckBox(); _chkMini.Text = Loc.Chk_Mini;
             _chkMini.Bounds = new Rectangle(238, 8, 180, 20);
             _chkMini.ForeColor = CDim; _chkMini.BackColor = Color.Transparent; _chkMini.Checked = Settings.ShowMini;
             _chkMini.CheckedChanged += (s, e) => { Settings.ShowMini = _chkMini.Checked; Settings.Save(); UpdateMini(); };
             _tt.SetToolTip(_chkMini, Loc.MiniTooltip);
-            pnl5.Controls.Add(_chkMini);
+            pnlApp.Controls.Add(_chkMini);
 
             // Patička: vlevo text, za ním odkaz na licenci, vpravo přepínač jazyka.
             {
@@ -334,22 +334,22 @@ namespace PCTimerMonitorControll
 
                 // vpravo: vlajka + kód jazyka + šipka nabídky
                 const int FL_W = 32, FL_H = 20, CH_W = 16, PADDING = 10, GAP = 8;
-                const int NEAT = 6, BTNW = M;
+                const int LINK_GAP = 6, DROP_GAP = M;
                 int codeW = Math.Max(40, sCode.Width + 18);
-                int reserve = FL_W + PADDING + codeW + BTNW + CH_W;
+                int reserve = FL_W + PADDING + codeW + DROP_GAP + CH_W;
                 int flagX = W - M - reserve;
                 int licX = flagX - GAP - sLic.Width;
-                int liW = Math.Max(40, licX - NEAT - M);
+                int footerW = Math.Max(40, licX - LINK_GAP - M);
 
-                var lblLicence = new Label {
+                var lblFooter = new Label {
                     Text = Loc.Footer, AutoEllipsis = true,
-                    Bounds = new Rectangle(M, y + 13, liW, 18),
+                    Bounds = new Rectangle(M, y + 13, footerW, 18),
                     Font = f8, ForeColor = Color.FromArgb(130, 130, 130), BackColor = Color.Transparent, TextAlign = ContentAlignment.MiddleLeft,
                     Cursor = Cursors.Hand
                 };
-                lblLicence.Click += (s, e) => { try { Process.Start("https://www.timerapp.example"); } catch { } };
-                _tt.SetToolTip(lblLicence, Loc.FooterTooltip);
-                Controls.Add(lblLicence);
+                lblFooter.Click += (s, e) => { try { Process.Start("https://www.timerapp.example"); } catch { } };
+                _tt.SetToolTip(lblFooter, Loc.FooterTooltip);
+                Controls.Add(lblFooter);
 
                 var licenceLink = new Label {
                     Text = Loc.LicenceLink,
@@ -376,7 +376,7 @@ namespace PCTimerMonitorControll
                 Controls.Add(lblCode);
                 var btnDrop = new Button { Text = "▼", Font = new Font("Segoe UI", 6.5f), ForeColor = Color.FromArgb(180, 185, 195),
                     BackColor = Color.FromArgb(36, 38, 46), FlatStyle = FlatStyle.Flat, FlatAppearance = { BorderSize = 0 },
-                    Bounds = new Rectangle(flagX + FL_W + PADDING + codeW + BTNW, y + M, CH_W, FL_H) };
+                    Bounds = new Rectangle(flagX + FL_W + PADDING + codeW + DROP_GAP, y + M, CH_W, FL_H) };
                 Controls.Add(btnDrop);
 
                 var langMenu = new ContextMenuStrip();
