@@ -397,9 +397,4 @@ internal static class Loc
         // Under one minute, seconds are truncated. For example, 30.9 s gives "30 s".
         return $"{r.Seconds} {Secs}";
     }
-
-    // ----- псевдонимы -----
-    public static string FormatSpan(int minutes) => Span(minutes);
-    public static string FormatTimeout(int m) => TimeoutLabel(m);
-    public static string ActionCz(string a) => ActionName(a);
 }

@@ -482,7 +482,7 @@ namespace PCTimerMonitorControll
             // powercfg /a vypisuje dostupné stavy, bez admina:
             try
             {
-                string o = MainForm.RunProcess("powercfg.exe", "/a");
+                string o = RunProcess("powercfg.exe", "/a");
                 // text "Hibernation has not been enabled" značí, že hibernace je vypnutá
                 return o.IndexOf("Hibernation has not been enabled", StringComparison.OrdinalIgnoreCase) < 0 && o.IndexOf("Hibernace", StringComparison.OrdinalIgnoreCase) < 0
                     || o.IndexOf("Hibernate", StringComparison.OrdinalIgnoreCase) >= 0 && o.IndexOf("not been enabled", StringComparison.OrdinalIgnoreCase) < 0;
@@ -587,11 +587,8 @@ namespace PCTimerMonitorControll
         {
             List<int> mins = new List<int>(TimeoutMins);
             c.Tag = mins;
-            foreach (int m in mins) c.Items.Add(Timeout(m));
+            foreach (int m in mins) c.Items.Add(Loc.TimeoutLabel(m));
         }
-
-        // text polozky nabidky: 0 = nikdy, jinak delka
-        static string Timeout(int m) { return (m == 0) ? Loc.TimeoutNever : FormatSpan(m); }
 
         static void SelectTimeout(ComboBox c, int minutes)
         {
@@ -603,7 +600,7 @@ namespace PCTimerMonitorControll
                 // sorted order. Tag and Items then stay index-aligned for SelectedMinutes.
                 mins.Add(minutes); mins.Sort();
                 idx = mins.IndexOf(minutes);
-                c.Items.Insert(idx, Timeout(minutes));
+                c.Items.Insert(idx, Loc.TimeoutLabel(minutes));
             }
             c.SelectedIndex = idx;
         }
@@ -751,7 +748,7 @@ namespace PCTimerMonitorControll
 
             if (_tray != null && _tray.Visible)
             {
-                string t = _current != null ? (ActionCz(_current.Action) + Loc.AtSmall + _current.When.ToString("HH:mm") + "  " + CountdownText()) : (Loc.AppTitle + " - " + Loc.Tray_Nothing);
+                string t = _current != null ? (Loc.ActionName(_current.Action) + Loc.AtSmall + _current.When.ToString("HH:mm") + "  " + CountdownText()) : (Loc.AppTitle + " - " + Loc.Tray_Nothing);
                 // Text longer than 62 characters is cut here, because NotifyIcon.Text rejects
                 // anything over 63 characters.
                 if (t.Length > 62) t = t.Substring(0, 62);
@@ -826,7 +823,7 @@ namespace PCTimerMonitorControll
                 if (tasks.Count > 0)
                 {
                     PlannedItem it = tasks[0];
-                    string msg = string.Format(Loc.GuardAsk, ActionCz(it.Action), it.When.ToString("HH:mm"), Remaining(it.When));
+                    string msg = string.Format(Loc.GuardAsk, Loc.ActionName(it.Action), it.When.ToString("HH:mm"), Loc.Remaining(it.When));
                     int resp = Ask(msg, new string[] { Loc.BtnCancelActionLock, Loc.BtnKeepScheduled }, 0);
                     if (resp != 0) return;
                     DeleteTasks(tasks);
@@ -985,11 +982,6 @@ namespace PCTimerMonitorControll
             _lblTarget.Text = Loc.AtPrefix + t.ToString("HH:mm") + ((t.Date != DateTime.Now.Date) ? ("  (" + t.ToString("d.M.") + ")") : "");
         }
 
-        static string FormatSpan(int minutes)
-        {
-            return Loc.Span(minutes);
-        }
-
         // ---------------------------------------------------------------- monitory
 
         // Počká sekundu, pak vypne všechny monitory
@@ -1088,7 +1080,7 @@ namespace PCTimerMonitorControll
             if (existing.Count > 0)
             {
                 PlannedItem it = existing[0];
-                string msg = string.Format(Loc.ScheduleAsk, ActionCz(it.Action), it.When.ToString("HH:mm"), Remaining(it.When), ActionCz(action), DateTime.Now.AddMinutes(_minutes).ToString("HH:mm"));
+                string msg = string.Format(Loc.ScheduleAsk, Loc.ActionName(it.Action), it.When.ToString("HH:mm"), Loc.Remaining(it.When), Loc.ActionName(action), DateTime.Now.AddMinutes(_minutes).ToString("HH:mm"));
                 int resp = Ask(msg, new string[] { Loc.BtnReplace, Loc.BtnKeepOriginal }, -1);
                 if (resp != 0) return;
                 DeleteTasks(existing);
@@ -1107,7 +1099,7 @@ namespace PCTimerMonitorControll
             // The name holds the action and the target time, for example
             // PCTimerMonitorControll_Shutdown_20240101_221530. QueryTasks splits it on '_' and
             // reads parts 1–3, so neither the action nor the prefix may contain an underscore.
-            string taskName = "PCTimerMonitorControll_" + action + "_" + target.ToString("yyyyMMdd_HHmmss");
+            string taskName = Program.Prefix + action + "_" + target.ToString("yyyyMMdd_HHmmss");
             // The task script runs in a separate PowerShell process and reports success only by
             // printing OK; any exception is caught and turned into an "ERR:" line, so the caller
             // has to inspect the text output rather than the exit code.
@@ -1120,7 +1112,7 @@ namespace PCTimerMonitorControll
                 "  $ac = New-ScheduledTaskAction -Execute '" + exe.Replace("'", "''") + "' -Argument '" + args.Replace("'", "''") + "'\r\n" +
                 "  $st = New-ScheduledTaskSettingsSet -AllowStartIfOnBatteries -DontStopIfGoingOnBatteries" +
                     " -DeleteExpiredTaskAfter (New-TimeSpan -Minutes 1) -ExecutionTimeLimit (New-TimeSpan -Minutes 5)\r\n" +
-                "  Register-ScheduledTask -TaskPath '\\PCTimerMonitorControll\\' -TaskName '" + taskName + "' -Trigger $tr -Action $ac -Settings $st -Description '" + (desc ?? "").Replace("'", "''") + "' -Force | Out-Null\r\n" +
+                "  Register-ScheduledTask -TaskPath '" + Program.TaskFolder + "' -TaskName '" + taskName + "' -Trigger $tr -Action $ac -Settings $st -Description '" + (desc ?? "").Replace("'", "''") + "' -Force | Out-Null\r\n" +
                 "  Write-Output 'OK'\r\n" +
                 "} catch { Write-Output ('ERR: ' + $_.Exception.Message) }\r\n";
 
@@ -1147,7 +1139,7 @@ namespace PCTimerMonitorControll
             StringBuilder err = new StringBuilder();
             foreach (PlannedItem it in items)
             {
-                string o = RunProcess("schtasks.exe", "/Delete /TN \"\\PCTimerMonitorControll\\" + it.TaskName + "\" /F");
+                string o = RunProcess("schtasks.exe", "/Delete /TN \"" + Program.TaskFolder + it.TaskName + "\" /F");
                 // Failure is detected from the output text. The localized word is checked as well
                 // because schtasks prints messages in the system language.
                 if (o.IndexOf("ERROR", StringComparison.OrdinalIgnoreCase) >= 0 || o.IndexOf("CHYBA", StringComparison.OrdinalIgnoreCase) >= 0)
@@ -1199,10 +1191,6 @@ namespace PCTimerMonitorControll
             if (_clock.Value != txt) { _clock.Value = txt; _clock.Invalidate(); }
         }
 
-        static string ActionCz(string a) { return Loc.ActionName(a); }
-
-        static string Remaining(DateTime when) { return Loc.Remaining(when); }
-
         // dotaz na úkoly - odolný vůči datovému formátu a výslovně včetně \PCTimerMonitorControll\
         List<PlannedItem> QueryTasks()
         {
@@ -1214,8 +1202,8 @@ namespace PCTimerMonitorControll
                 // The folder check limits matches to tasks this app registered under its own task
                 // path. The CSV output is parsed by searching text, not by columns, so the local
                 // date format in other columns has no effect.
-                if (line.IndexOf("\\PCTimerMonitorControll\\", StringComparison.OrdinalIgnoreCase) < 0) continue;
-                int i = line.IndexOf("PCTimerMonitorControll_", StringComparison.Ordinal);
+                if (line.IndexOf(Program.TaskFolder, StringComparison.OrdinalIgnoreCase) < 0) continue;
+                int i = line.IndexOf(Program.Prefix, StringComparison.Ordinal);
                 if (i < 0) continue;
                 string name = line.Substring(i);
                 // The name ends at the closing quote of its CSV field. If there is no quote after
@@ -1247,7 +1235,7 @@ namespace PCTimerMonitorControll
             List<PlannedItem> tasks = QueryTasks();
             if (tasks.Count == 0) return;
             PlannedItem it = tasks[0];
-            string msg = string.Format(Loc.CloseAsk, ActionCz(it.Action), it.When.ToString("HH:mm"), Remaining(it.When));
+            string msg = string.Format(Loc.CloseAsk, Loc.ActionName(it.Action), it.When.ToString("HH:mm"), Loc.Remaining(it.When));
             // Option 0 closes and keeps the task, option 1 deletes it, and any other choice,
             // including dismissing the dialog, cancels the close.
             int resp = Ask(msg, new string[] { Loc.BtnLeaveRunning, Loc.BtnCancelAction, Loc.BtnDontClose }, 1);
@@ -1271,7 +1259,7 @@ namespace PCTimerMonitorControll
             }
         }
 
-        protected override void OnShown(System.EventArgs e)
+        protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
             // The form must be shown once before it can be hidden, so a start in the tray happens
