@@ -129,7 +129,7 @@ namespace PCTimerMonitorControll
         void BuildUi()
         {
             Panel pnl;
-            int a = W - 2 * M, b = a - 16, y = 40;
+            int panelW = W - 2 * M, innerW = panelW - 16, y = 40;
 
             var lblVer = new Label { Text = "v" + Version, Bounds = new Rectangle(356, y + 3, 90, 16), TextAlign = ContentAlignment.MiddleRight, Font = new Font("Segoe UI", 8.5f), ForeColor = Color.FromArgb(160, 160, 160) };
             Controls.Add(lblVer);
@@ -138,7 +138,7 @@ namespace PCTimerMonitorControll
             // monitor the dictionaries stay empty and every lookup in them simply misses.
             bool multi = _mons.Count >= 2;
             pnl = Section(Loc.Sec_MonitorSwitch, ref y, 80 + (multi ? 30 : 0) + 8, CGrpMon);
-            _btnMon = MakeAction("◐  " + Loc.Mon_AllOff, CMonitor, 8, 8, b); _btnMon.Height = 38;
+            _btnMon = MakeAction("◐  " + Loc.Mon_AllOff, CMonitor, 8, 8, innerW); _btnMon.Height = 38;
             _btnMon.Font = new Font("Segoe UI", 10.5f, FontStyle.Bold);
             _btnMon.Click += (s, e) => MonitorsOff();
             _tt.SetToolTip(_btnMon, Loc.MonTooltip_AllOff);
@@ -149,9 +149,9 @@ namespace PCTimerMonitorControll
             {
                 const int gap = 5;
                 // Equal widths with a 5 px gap between them. The last control takes the leftover
-                // pixels so the row ends exactly at the panel edge. Example: b = 420 with 3
+                // pixels so the row ends exactly at the panel edge. Example: innerW = 420 with 3
                 // monitors gives (420 − 10) / 3 = 136.
-                int cbw = (b - gap * (_mons.Count - 1)) / _mons.Count;
+                int cbw = (innerW - gap * (_mons.Count - 1)) / _mons.Count;
                 for (int i = 0; i < _mons.Count; i++)
                 {
                     MonInfo m = _mons[i];
@@ -159,7 +159,7 @@ namespace PCTimerMonitorControll
                     m.Label = Loc.Mon_Label(i + 1, m.Primary);
                     var cb = new Button();
                     cb.Text = "◐  " + m.Label;
-                    cb.Bounds = new Rectangle(x, y2, i == _mons.Count - 1 ? 8 + b - x : cbw, 28);
+                    cb.Bounds = new Rectangle(x, y2, i == _mons.Count - 1 ? 8 + innerW - x : cbw, 28);
                     cb.FlatStyle = FlatStyle.Flat; cb.FlatAppearance.BorderSize = 0;
                     cb.BackColor = m.HasDdc ? CMonOff : Color.FromArgb(32, 36, 42);
                     cb.ForeColor = m.HasDdc ? CText : Color.FromArgb(110, 115, 122);
@@ -172,7 +172,7 @@ namespace PCTimerMonitorControll
                         + "\r\n" + (m.HasDdc ? Loc.DdcOkTooltip : Loc.DdcNoTooltip));
                     pnl.Controls.Add(cb);
 
-                    int w = i == _mons.Count - 1 ? 8 + b - x : cbw;
+                    int w = i == _mons.Count - 1 ? 8 + innerW - x : cbw;
                     var sl = new MiniSlider();
                     sl.Bounds = new Rectangle(x, y2 + 34, w - 50, 22); sl.Enabled = false; sl.Max = 100; sl.Value = 0; sl.Tag = m;
                     sl.Track = Color.FromArgb(52, 56, 68); sl.Fill = Color.FromArgb(90, 175, 210);
@@ -200,7 +200,7 @@ namespace PCTimerMonitorControll
             else
             {
                 var note = new Label { Text = _mons.Count == 1 ? Loc.Mon_SingleInfo : Loc.Mon_None,
-                    Bounds = new Rectangle(10, y2 + 4, b, 20), ForeColor = Color.FromArgb(120, 125, 132), Font = new Font("Segoe UI", 8.5f), BackColor = Color.Transparent };
+                    Bounds = new Rectangle(10, y2 + 4, innerW, 20), ForeColor = Color.FromArgb(120, 125, 132), Font = new Font("Segoe UI", 8.5f), BackColor = Color.Transparent };
                 pnl.Controls.Add(note);
             }
 
@@ -209,12 +209,12 @@ namespace PCTimerMonitorControll
             int y3 = 8;
             string[] qLabels = { "15 m", "30 m", "1 h", "2 h", "4 h", "8 h" };
             int[] qMins = { 15, 30, 60, 120, 240, 480 };
-            const int qGap = 5; int qw = (b - qGap * (qLabels.Length - 1)) / qLabels.Length;
+            const int qGap = 5; int qw = (innerW - qGap * (qLabels.Length - 1)) / qLabels.Length;
             for (int i = 0; i < qLabels.Length; i++)
             {
                 int x = 8 + i * (qw + qGap);
                 var q = new Button();
-                q.Text = qLabels[i]; q.Bounds = new Rectangle(x, y3, i == qLabels.Length - 1 ? 8 + b - x : qw, 30);
+                q.Text = qLabels[i]; q.Bounds = new Rectangle(x, y3, i == qLabels.Length - 1 ? 8 + innerW - x : qw, 30);
                 q.FlatStyle = FlatStyle.Flat; q.FlatAppearance.BorderColor = CBorder; q.BackColor = CBtn; q.ForeColor = CText;
                 int mins = qMins[i];
                 q.Click += (s, e) => SetMinutes(mins);
@@ -224,29 +224,29 @@ namespace PCTimerMonitorControll
             y3 += 36;
             _numH = MakeNum(pnl, 8, y3, 0, 23, 1); AddLabel(pnl, Loc.Hours, 114, y3 + 30, 18, CDim);
             _numM = MakeNum(pnl, 136, y3, 0, 59, 5); AddLabel(pnl, Loc.MinutesShort, 242, y3 + 30, 34, CDim);
-            _lblTarget = new Label { Bounds = new Rectangle(284, y3, b - 276, 52), TextAlign = ContentAlignment.MiddleRight,
+            _lblTarget = new Label { Bounds = new Rectangle(284, y3, innerW - 276, 52), TextAlign = ContentAlignment.MiddleRight,
                 Font = new Font("Segoe UI", 15f, FontStyle.Bold), ForeColor = CText }; pnl.Controls.Add(_lblTarget);
             _tt.SetToolTip(_lblTarget, Loc.TimerTargetTooltip);
             y3 += 62;
 
-            int aw = (b - 16) / 3;
+            int aw = (innerW - 16) / 3;
             _bSleep = MakeAction(Loc.Action_Sleep, CSleep, 8, y3, aw); _bSleep.Click += (s, e) => Schedule("Sleep"); _tt.SetToolTip(_bSleep, Loc.SleepTooltip); pnl.Controls.Add(_bSleep);
             _bShut = MakeAction(Loc.Action_Shutdown, CShutdown, 8 + aw + 8, y3, aw); _bShut.Click += (s, e) => Schedule("Shutdown"); _tt.SetToolTip(_bShut, Loc.ShutdownTooltip); pnl.Controls.Add(_bShut);
-            _bRest = MakeAction(Loc.Action_Restart, CRestart, 8 + 2 * (aw + 8), y3, 8 + b - (8 + 2 * (aw + 8))); _bRest.Click += (s, e) => Schedule("Restart"); _tt.SetToolTip(_bRest, Loc.RestartTooltip); pnl.Controls.Add(_bRest);
+            _bRest = MakeAction(Loc.Action_Restart, CRestart, 8 + 2 * (aw + 8), y3, 8 + innerW - (8 + 2 * (aw + 8))); _bRest.Click += (s, e) => Schedule("Restart"); _tt.SetToolTip(_bRest, Loc.RestartTooltip); pnl.Controls.Add(_bRest);
             y3 += 48;
 
             _chkForce = new CheckBox(); _chkForce.Text = Loc.ChkForce; _chkForce.Checked = _forceSaved;
-            _chkForce.Bounds = new Rectangle(8, y3, b, 20); _chkForce.ForeColor = CDim; _chkForce.BackColor = Color.Transparent; _tt.SetToolTip(_chkForce, Loc.ForceTooltip); pnl.Controls.Add(_chkForce);
+            _chkForce.Bounds = new Rectangle(8, y3, innerW, 20); _chkForce.ForeColor = CDim; _chkForce.BackColor = Color.Transparent; _tt.SetToolTip(_chkForce, Loc.ForceTooltip); pnl.Controls.Add(_chkForce);
             y3 += 28;
 
-            _pnlState = new Panel(); _pnlState.Bounds = new Rectangle(8, y3, b, 92); _pnlState.BackColor = CPanel;
+            _pnlState = new Panel(); _pnlState.Bounds = new Rectangle(8, y3, innerW, 92); _pnlState.BackColor = CPanel;
             pnl.Controls.Add(_pnlState);
             _lblStAct = new Label { Bounds = new Rectangle(M, 8, 230, 18), Font = new Font("Segoe UI", 9f, FontStyle.Bold), ForeColor = CDim };
             _pnlState.Controls.Add(_lblStAct);
             _clock = new SegmentClock(); _clock.Lit = CText; _clock.Off = Color.FromArgb(34, 34, 34);
             _clock.Bounds = new Rectangle(M, 26, _clock.PreferredWidth("00:00:00"), _clock.DigitH);
             _pnlState.Controls.Add(_clock);
-            _btnCancel = new Button(); _btnCancel.Text = Loc.Btn_Cancel; _btnCancel.Bounds = new Rectangle(b - M - 92, 32, 92, 34);
+            _btnCancel = new Button(); _btnCancel.Text = Loc.Btn_Cancel; _btnCancel.Bounds = new Rectangle(innerW - M - 92, 32, 92, 34);
             _btnCancel.FlatStyle = FlatStyle.Flat; _btnCancel.FlatAppearance.BorderColor = CBorder; _btnCancel.BackColor = CBtn; _btnCancel.ForeColor = CText;
             _btnCancel.Click += (s, e) => CancelCurrent(); _tt.SetToolTip(_btnCancel, Loc.CancelTooltip);
             _pnlState.Controls.Add(_btnCancel);
@@ -286,18 +286,18 @@ namespace PCTimerMonitorControll
                 pnlPower.Controls.Add(_btnApply);
                 y4 += 36;
 
-                Panel hr = new Panel { Bounds = new Rectangle(8, y4, b, 1), BackColor = Color.FromArgb(58, 48, 76) };
+                Panel hr = new Panel { Bounds = new Rectangle(8, y4, innerW, 1), BackColor = Color.FromArgb(58, 48, 76) };
                 pnlPower.Controls.Add(hr); y4 += 9;
                 AddLabel(pnlPower, Loc.Lbl_ModernStandby, lx, y4 + 5, lw, CDim);
                 _lblS0 = new Label { Bounds = new Rectangle(acol, y4 + 5, 104, 18), Font = new Font("Segoe UI", 8.5f, FontStyle.Bold), BackColor = Color.Transparent };
                 pnlPower.Controls.Add(_lblS0);
-                _btnS0 = new Button { Bounds = new Rectangle(8 + b - 186, y4, 186, 28), FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 8.5f, FontStyle.Bold) };
+                _btnS0 = new Button { Bounds = new Rectangle(8 + innerW - 186, y4, 186, 28), FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 8.5f, FontStyle.Bold) };
                 _btnS0.FlatAppearance.BorderSize = 0;
                 _btnS0.Click += (s, e) => ToggleModernStandby();
                 pnlPower.Controls.Add(_btnS0);
                 y4 += 38;
 
-                _btnGuard = new Button(); _btnGuard.Bounds = new Rectangle(8, y4, b, 34); _btnGuard.FlatStyle = FlatStyle.Flat;
+                _btnGuard = new Button(); _btnGuard.Bounds = new Rectangle(8, y4, innerW, 34); _btnGuard.FlatStyle = FlatStyle.Flat;
                 _btnGuard.FlatAppearance.BorderSize = 0; _btnGuard.ForeColor = Color.White; _btnGuard.Font = new Font("Segoe UI", 9.5f, FontStyle.Bold);
                 _btnGuard.Click += (s, e) => ToggleGuard();
                 pnlPower.Controls.Add(_btnGuard);

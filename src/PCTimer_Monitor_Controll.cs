@@ -280,7 +280,7 @@ namespace PCTimerMonitorControll
     // ================= BRIGHTNESS FLYOUT =================
     internal class BrightFlyout : Form
     {
-        static readonly Color CBack = Color.FromArgb(16, 18, 22), CTxt = Color.White, CDim2 = Color.FromArgb(160, 168, 180);
+        static readonly Color CBack = Color.FromArgb(16, 18, 22), CTxt = Color.White, CDim = Color.FromArgb(160, 168, 180);
         readonly Dictionary<MonInfo, MiniSlider> _sl = new Dictionary<MonInfo, MiniSlider>();
         readonly Dictionary<MonInfo, Label> _pc = new Dictionary<MonInfo, Label>();
         readonly Dictionary<MonInfo, Button> _pw = new Dictionary<MonInfo, Button>();
@@ -310,7 +310,7 @@ namespace PCTimerMonitorControll
             // The title leaves 135 px on the right for the 130 px countdown label and a gap.
             var title = new Label { Text = Loc.AppTitle, UseMnemonic = false, Bounds = new Rectangle(10, y, W - 20 - 135, 18), Font = new Font("Segoe UI", 9.5F, FontStyle.Bold), ForeColor = CTxt };
             Controls.Add(title);
-            _cnt = new Label { Bounds = new Rectangle(W - 10 - 130, y, 130, 18), TextAlign = ContentAlignment.MiddleRight, Font = new Font("Consolas", 9.5F, FontStyle.Bold), ForeColor = CDim2 };
+            _cnt = new Label { Bounds = new Rectangle(W - 10 - 130, y, 130, 18), TextAlign = ContentAlignment.MiddleRight, Font = new Font("Consolas", 9.5F, FontStyle.Bold), ForeColor = CDim };
             Controls.Add(_cnt);
             y += 24;
 
@@ -347,7 +347,7 @@ namespace PCTimerMonitorControll
 
         void AddRow(MonInfo m, int p, int y, int w)
         {
-            var lbl = new Label { Text = m.Label ?? m.Device, Bounds = new Rectangle(p, y + 3, 74, 18), ForeColor = m.HasBright ? CDim2 : Color.FromArgb(96, 100, 108) };
+            var lbl = new Label { Text = m.Label ?? m.Device, Bounds = new Rectangle(p, y + 3, 74, 18), ForeColor = m.HasBright ? CDim : Color.FromArgb(96, 100, 108) };
             Controls.Add(lbl);
             Button btnPw = NewPower(m);
             btnPw.Bounds = new Rectangle(p + 76, y + 1, 50, 22);
@@ -366,7 +366,7 @@ namespace PCTimerMonitorControll
 
         void AddColumn(MonInfo m, int x, int y, int w, int h)
         {
-            var lbl = new Label { Text = m.Label ?? m.Device, Bounds = new Rectangle(x, y, w, 16), TextAlign = ContentAlignment.MiddleCenter, Font = new Font("Segoe UI", 8.5F), ForeColor = m.HasBright ? CDim2 : Color.FromArgb(96, 100, 108) };
+            var lbl = new Label { Text = m.Label ?? m.Device, Bounds = new Rectangle(x, y, w, 16), TextAlign = ContentAlignment.MiddleCenter, Font = new Font("Segoe UI", 8.5F), ForeColor = m.HasBright ? CDim : Color.FromArgb(96, 100, 108) };
             Controls.Add(lbl);
             var sl = NewSlider(m);
             sl.Vertical = true;
@@ -405,7 +405,7 @@ namespace PCTimerMonitorControll
         }
         Label NewPct(MonInfo m)
         {
-            return new Label { ForeColor = m.HasBright ? CDim2 : Color.FromArgb(96, 100, 108), Text = m.HasBright ? (m.Bright + "%") : "–" };
+            return new Label { ForeColor = m.HasBright ? CDim : Color.FromArgb(96, 100, 108), Text = m.HasBright ? (m.Bright + "%") : "–" };
         }
         void Wire(MonInfo m, MiniSlider s, Label pct, Button power)
         {
@@ -438,7 +438,7 @@ namespace PCTimerMonitorControll
             s.Value = value;
             Label pc = _pc[m];
             pc.Text = m.HasBright ? (value + "%") : "–";
-            pc.ForeColor = m.HasBright ? CDim2 : Color.FromArgb(96, 100, 108);
+            pc.ForeColor = m.HasBright ? CDim : Color.FromArgb(96, 100, 108);
             _sync = false;
         }
         public void SetCountdown(string s)
